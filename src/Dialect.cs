@@ -1,0 +1,10 @@
+namespace VelraTro.DataAccess.Dapper
+{
+    /// <summary>
+    /// SQL dialect of a helper.
+    /// </summary>
+    public enum Dialect
+    {
+        SQLite
+    }
+}
