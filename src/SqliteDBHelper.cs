@@ -71,7 +71,7 @@ namespace VelraTro.DataAccess.Sqlite
             // connection can be built.
             if (connrctionSettings == null || string.IsNullOrWhiteSpace(connrctionSettings.ConnectionString)) { throw new ConnectionException("未设置 SQLite 数据库连接字符串"); }
             // 缓存连接设置
-            if (!Context.CurrentConnectionStringSettings.Any(cs => cs.Name.Equals(connrctionSettings.Name, StringComparison.OrdinalIgnoreCase) && cs.ProviderName.Equals(connrctionSettings.ProviderName, StringComparison.OrdinalIgnoreCase))) { Context.CurrentConnectionStringSettings.Add(connrctionSettings); }
+            if (Context != null && !Context.CurrentConnectionStringSettings.Any(cs => cs.Name.Equals(connrctionSettings.Name, StringComparison.OrdinalIgnoreCase) && cs.ProviderName.Equals(connrctionSettings.ProviderName, StringComparison.OrdinalIgnoreCase))) { Context.CurrentConnectionStringSettings.Add(connrctionSettings); }
 
             // 初始化数据库连接
             // 处理特定的 ADO.NET 值类型

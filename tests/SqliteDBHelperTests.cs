@@ -22,7 +22,7 @@ namespace VelraTro.DataAccess.Sqlite.Tests
         }
 
         private static SqliteDBHelper Build(IDataAccessContext context) =>
-            new ServiceCollection().AddLogging().AddSingleton(context).AddTransient<SqliteDBHelper>().BuildServiceProvider().GetRequiredService<SqliteDBHelper>();
+            new ServiceCollection().AddLogging().AddSingleton(_ => context).AddTransient<SqliteDBHelper>().BuildServiceProvider().GetRequiredService<SqliteDBHelper>();
 
         private static void SetDefault(string value)
         {
@@ -54,6 +54,7 @@ namespace VelraTro.DataAccess.Sqlite.Tests
                 Build(context).Execute("CREATE TABLE IF NOT EXISTS t (v INTEGER)");
                 Assert.Equal("defaultConnection", context.CurrentConnectionStringSettings.Single().Name);
             }
+            Build(null).Execute("SELECT 1");
             SetDefault(null);
             Assert.Throws<ConnectionException>(() => Build(new DataAccessContext()).Execute("SELECT 1"));
         }
