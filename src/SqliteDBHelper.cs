@@ -62,16 +62,16 @@ namespace VelraTro.DataAccess.Sqlite
         {
             // The context factory is tried first; the "defaultConnection" setting is used only
             // when it yields null or a blank string.
-            ConnectionStringSettings connrctionSettings = null;
+            ConnectionStringSettings connectionSettings = null;
             // 检查上下文是否为null以及工厂是否可用
-            if (Context != null && Context.Factory != null) { connrctionSettings = Context.Factory.GetConnection(providerName, Context.Access); }
+            if (Context != null && Context.Factory != null) { connectionSettings = Context.Factory.GetConnection(providerName, Context.Access); }
             // 检查用户是否提供了正确的数据库连接设置
-            if (connrctionSettings == null || string.IsNullOrWhiteSpace(connrctionSettings.ConnectionString)) { connrctionSettings = ConfigHelper.GetConnection("defaultConnection"); }
+            if (connectionSettings == null || string.IsNullOrWhiteSpace(connectionSettings.ConnectionString)) { connectionSettings = ConfigHelper.GetConnection("defaultConnection"); }
             // Both the context factory and "defaultConnection" gave no usable string, so no
             // connection can be built.
-            if (connrctionSettings == null || string.IsNullOrWhiteSpace(connrctionSettings.ConnectionString)) { throw new ConnectionException("未设置 SQLite 数据库连接字符串"); }
+            if (connectionSettings == null || string.IsNullOrWhiteSpace(connectionSettings.ConnectionString)) { throw new ConnectionException("未设置 SQLite 数据库连接字符串"); }
             // 缓存连接设置
-            if (Context != null && !Context.CurrentConnectionStringSettings.Any(cs => cs.Name.Equals(connrctionSettings.Name, StringComparison.OrdinalIgnoreCase) && cs.ProviderName.Equals(connrctionSettings.ProviderName, StringComparison.OrdinalIgnoreCase))) { Context.CurrentConnectionStringSettings.Add(connrctionSettings); }
+            if (Context != null && !Context.CurrentConnectionStringSettings.Any(cs => cs.Name.Equals(connectionSettings.Name, StringComparison.OrdinalIgnoreCase) && cs.ProviderName.Equals(connectionSettings.ProviderName, StringComparison.OrdinalIgnoreCase))) { Context.CurrentConnectionStringSettings.Add(connectionSettings); }
 
             // 初始化数据库连接
             // 处理特定的 ADO.NET 值类型
@@ -83,7 +83,7 @@ namespace VelraTro.DataAccess.Sqlite
             SqlMapper.AddTypeHandler(new DateTimeHandler()); // DateTime
             // Each call replaces the stored connection with a new one, and the caller receives
             // that new connection.
-            _connection = new SqliteConnection(connrctionSettings.ConnectionString);
+            _connection = new SqliteConnection(connectionSettings.ConnectionString);
 
             return _connection;
         }
